@@ -75,12 +75,6 @@ namespace Jaltarix.ConfigurationService
         /// <returns>The Mapping instance</returns>
         public Mapping GetConfigurationMapping(Type objectType)
         {
-            // With no mappings at all this returns null rather than throwing, and callers then
-            // dereference the result.
-            if (this.mappingCollection == null || this.mappingCollection.Count == 0)
-            {
-                return null;
-            }
             // Types are compared by FullName, so a mapping whose type string could not be resolved
             // by Type.GetType has a null ObjectType and never matches.
             IEnumerable<Mapping> mappingEnumerable = this.mappingCollection.Where(

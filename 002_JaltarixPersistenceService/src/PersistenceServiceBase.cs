@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Jaltarix.PersistenceService;
 using Jaltarix.ConfigurationService;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Jaltarix.PersistenceService
 {

@@ -7,7 +7,7 @@ using System.Collections;
 using NHibernate;
 using NHibernate.Cfg;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using Jaltarix.ConfigurationService;
 
@@ -181,7 +181,7 @@ namespace Jaltarix.PersistenceService.Providers
             }
             // The connection comes straight from NHibernate's connection provider, so the caller
             // owns it and must close it.
-            IDbConnection result = sessionFactory.ConnectionProvider.GetConnection();
+            IDbConnection result = ((NHibernate.Engine.ISessionFactoryImplementor)sessionFactory).ConnectionProvider.GetConnection();
             if (result.State!=ConnectionState.Open)
             {
                 result.Open();
@@ -223,10 +223,12 @@ namespace Jaltarix.PersistenceService.Providers
 
         ISession GetSession()
         {
-            // The session runs on a connection it did not open itself, so disposing the session
-            // does not close it; the connection stays open after each operation.
-            IDbConnection connection = OpenConnection();
-            ISession result = sessionFactory.OpenSession(connection);
+            if (sessionFactory==null)
+            {
+                BuildProvider();
+            }
+            // The session opens its own connection from the factory and closes it when disposed.
+            ISession result = sessionFactory.OpenSession();
             // With Commit mode NHibernate flushes only on transaction commit or an explicit Flush,
             // which is why Save and Delete call Flush themselves.
             result.FlushMode = FlushMode.Commit;
