@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 
@@ -15,17 +16,34 @@ namespace Jaltarix.Tests
     /// <summary>
     /// Runs each job of the persistence service on PostgreSQL, through the container the example builds.
     /// </summary>
-    public class PersistenceServiceTests
+    public class PersistenceServiceTests : IDisposable
     {
         static readonly IUnityContainer Container = Program.CreateContainer();
 
         readonly IPersistenceService persistence = Container.Resolve<IPersistenceService>();
 
+        readonly List<Note> savedNotes = new List<Note>();
+
         Note SavedNote(string text)
         {
             Note note = new Note { Text = text + " " + Guid.NewGuid() };
             persistence.Save(note);
+            savedNotes.Add(note);
             return note;
+        }
+
+        /// <summary>
+        /// Deletes the notes a test saved and left stored.
+        /// </summary>
+        public void Dispose()
+        {
+            foreach (Note note in savedNotes)
+            {
+                if (persistence.Get<Note>(note.Id) != null)
+                {
+                    persistence.Delete(note);
+                }
+            }
         }
 
         [Fact]
