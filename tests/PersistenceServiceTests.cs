@@ -107,7 +107,11 @@ namespace Jaltarix.Tests
             using (IDbConnection connection = Container.Resolve<HibernateProvider>().OpenConnection())
             using (IDbCommand command = connection.CreateCommand())
             {
-                command.CommandText = "select text from note where id = " + note.Id;
+                command.CommandText = "select text from note where id = @id";
+                IDbDataParameter id = command.CreateParameter();
+                id.ParameterName = "id";
+                id.Value = note.Id;
+                command.Parameters.Add(id);
 
                 Assert.Equal(note.Text, command.ExecuteScalar());
             }
