@@ -89,10 +89,12 @@ namespace Jaltarix.ConfigurationService
             {
                 return;
             }
-            configurationDocument = new XmlDocument();
+            // The document is cached only once it has loaded, so a failed load is tried again.
+            XmlDocument document = new XmlDocument();
             // With no resolver, external DTDs and entities are not fetched while loading.
-            configurationDocument.XmlResolver = null;
-            configurationDocument.Load(RetreiveConfigurationFilePath());
+            document.XmlResolver = null;
+            document.Load(RetreiveConfigurationFilePath());
+            configurationDocument = document;
         }
 
         /// <summary>

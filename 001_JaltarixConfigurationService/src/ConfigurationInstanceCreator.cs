@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using System.IO;
 using System.Xml.Serialization;
+using System.Globalization;
 
 namespace Jaltarix.ConfigurationService
 {
@@ -22,6 +23,10 @@ namespace Jaltarix.ConfigurationService
             // The xpath is evaluated against the document cached by ConfigurationFileReader, which
             // the mapping read has already loaded.
             XmlNode configurationXmlNode = ConfigurationFileReader.GetConfigurationSection(configurationMapping.ConfigurationXPath);
+            if (configurationXmlNode == null)
+            {
+                throw new MappingNotFoundException(string.Format(CultureInfo.CurrentCulture, "Section [{0}] for Type [{1}]", configurationMapping.ConfigurationXPath, typeof(T).FullName));
+            }
             MemoryStream sectionStream = new MemoryStream();
             XmlWriter writer = XmlWriter.Create(sectionStream);
             configurationXmlNode.WriteTo(writer);

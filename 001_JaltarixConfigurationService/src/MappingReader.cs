@@ -52,16 +52,21 @@ namespace Jaltarix.ConfigurationService
         {
             get
             {
-                // The null test is outside the lock, so two threads that both see null can each
-                // build a reader; the last assignment wins.
+                // The null test is repeated inside the lock, and the reader is published only
+                // after its mappings are read, so no thread sees a half-built reader and a failed
+                // read is tried again on the next call.
                 if (instance == null)
                 {
                     lock (lockObject)
                     {
-                        instance = new MappingReader();
-                        // Mappings are read once per reader, so edits to the file after first use
-                        // are not seen here.
-                        instance.ReadMappings();
+                        if (instance == null)
+                        {
+                            MappingReader reader = new MappingReader();
+                            // Mappings are read once per reader, so edits to the file after first use
+                            // are not seen here.
+                            reader.ReadMappings();
+                            instance = reader;
+                        }
                     }
                 }
                 return instance;

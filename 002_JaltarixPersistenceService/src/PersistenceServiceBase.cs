@@ -148,8 +148,9 @@ namespace Jaltarix.PersistenceService
                 foreach (string providerTypeName in Configuration.Providers)
                 {
                     // Type.GetType returns null for a name it cannot find, so names outside the
-                    // calling assembly or mscorlib must be assembly-qualified.
-                    object instance = UnityContainer.Resolve(Type.GetType(providerTypeName));
+                    // calling assembly or mscorlib must be assembly-qualified; such an entry is skipped.
+                    Type providerType = Type.GetType(providerTypeName);
+                    object instance = providerType == null ? null : UnityContainer.Resolve(providerType);
                     if (instance != null && instance is IProvider)
                     {
                         IProvider provider = instance as IProvider;
