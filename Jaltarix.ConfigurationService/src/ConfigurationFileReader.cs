@@ -72,8 +72,7 @@ namespace Jaltarix.ConfigurationService
             // it, and this method does not.
             if (configurationDocument != null)
             {
-                XmlNode adminConfigurationNode = configurationDocument.SelectSingleNode(xpath);
-                return adminConfigurationNode;
+                return configurationDocument.SelectSingleNode(xpath);
             }
             return null;
         }

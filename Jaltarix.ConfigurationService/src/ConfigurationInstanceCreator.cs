@@ -38,8 +38,7 @@ namespace Jaltarix.ConfigurationService
             // The section's root element must match what XmlSerializer expects for T, by default
             // the type name or its XmlRoot name.
             XmlSerializer serializer = new XmlSerializer(typeof(T));
-            object configurationInstance = serializer.Deserialize(sectionStream);
-            return (T)configurationInstance;
+            return (T)serializer.Deserialize(sectionStream);
         }
     }
 }

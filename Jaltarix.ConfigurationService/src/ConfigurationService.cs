@@ -21,8 +21,7 @@ namespace Jaltarix.ConfigurationService
         {
             // A new creator per call keeps no state; the mapping and document caches live in the
             // static readers.
-            ConfigurationInstanceCreator creator = new ConfigurationInstanceCreator();
-            return creator.GetConfiguration<T>();
+            return new ConfigurationInstanceCreator().GetConfiguration<T>();
         }
     }
 }
