@@ -6,7 +6,7 @@ namespace Jaltarix.PersistenceService.Providers
     /// This generic class provides a basic way to store filters
     /// constructed with HQL language - NHibernate specific.
     /// Extend this class to provide information about full path for
-    /// IFilterProvider interaction (i.e. location of a property, relative to a mapped class)
+    /// IProvider interaction (i.e. location of a property, relative to a mapped class)
     /// </summary>
     public class HqlFilter : Filter
     {
